@@ -517,16 +517,16 @@ namespace A_OrderTool.Printers.Services
         /// <returns>The value in the parameter's representation: numeric if the parameter holds a number, true/false otherwise.</returns>
         private static string ConvertOverSSL(UseSsl useSsl, PostParameter parameter)
         {
-            var parameterType = ValueTypeIndicator.boolean;
+            var parameterType = ValueTypeIndicator.IsBoolean;
             if (int.TryParse(parameter.Value, out int value))
             {
-                parameterType = ValueTypeIndicator.numeric;
+                parameterType = ValueTypeIndicator.IsInteger;
             }
 
             if (parameterType != useSsl.Type)
             {
                 // convert value
-                if (parameterType == ValueTypeIndicator.boolean)
+                if (parameterType == ValueTypeIndicator.IsBoolean)
                 {
                     // numeric to bool
                     if (useSsl.Value == "2")

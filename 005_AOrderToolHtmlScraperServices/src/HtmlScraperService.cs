@@ -304,12 +304,12 @@ namespace A_OrderTool.HtmlScraper.Services
                                     Value = element.Attributes["value"].Value
                                 };
                                 // bool.TryParse does not throw, so the catch never runs. Type is
-                                // set to Boolean only for "true" or "false", ignoring case;
+                                // set to IsBoolean only for "true" or "false", ignoring case;
                                 // otherwise it keeps its default.
                                 try
                                 {
                                     if (bool.TryParse(element.Attributes["value"].Value, out bool test))
-                                        useSsl.Type = ValueType.Boolean;
+                                        useSsl.Type = ValueType.IsBoolean;
                                 }
                                 catch (Exception)
                                 {
@@ -667,9 +667,8 @@ namespace A_OrderTool.HtmlScraper.Services
                     {
                         if (element.Attributes["name"] is not null)
                         {
-                            // The name is stored as the value here, not the textarea's text
-                            // content.
-                            string parentValue = element.Attributes["name"] is not null ? element.Attributes["name"].Value : string.Empty;
+                            // A textarea's value is its text content.
+                            string parentValue = HtmlEntity.DeEntitize(element.InnerText);
                             result.Add(FillParameter(count++, element.Attributes["name"].Value, parentValue));
                         }
                     }

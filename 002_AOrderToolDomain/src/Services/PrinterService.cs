@@ -6,6 +6,8 @@ using A_OrderTool.Shared.DtoModels;
 
 namespace A_OrderTool.Domain.Services
 {
+    using Printers = A_OrderTool.Dal.DbModels.Printers;
+
     public class PrinterService : IPrinterService
     {
         public async Task<List<PrinterDto>?> GetPrintersByTypeAsync(string databasePath, string type)

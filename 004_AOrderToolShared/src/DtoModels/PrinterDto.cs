@@ -13,11 +13,13 @@ namespace A_OrderTool.Shared.DtoModels
         private bool _isSelected;
         private Printer _printer;
         private LoginResult _loginResult;
+        private DateTime _createDate;
 
         public int OrderNr { get => _orderNr; set => _orderNr = value; }
         public bool IsConfigSaved { get => _isConfigSaved; set => _isConfigSaved = value; }
         public bool IsSelected { get => _isSelected; set => _isSelected = value; }
         public Printer Printer { get => _printer; set => _printer = value; }
         public LoginResult LoginResult { get => _loginResult; set => _loginResult = value; }
+        public DateTime CreateDate { get => _createDate; set => _createDate = value; }
     }
 }
