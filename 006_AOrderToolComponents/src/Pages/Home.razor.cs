@@ -11,7 +11,6 @@ using A_OrderTool.Shared.Framework;
 using Microsoft.Maui.Storage;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Platform;
 using System.Globalization;
 #if WINDOWS
 using Microsoft.UI.Composition;

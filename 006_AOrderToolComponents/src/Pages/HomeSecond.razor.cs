@@ -1,7 +1,6 @@
 using A_OrderTool.Components.RemComponents;
 using A_OrderTool.Domain.Services.Interfaces;
 using A_OrderTool.Resources;
-using A_OrderTool.Shared.DTOs;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;

@@ -1,5 +1,4 @@
 using A_OrderTool.Domain.Services.Interfaces;
-using A_OrderTool.Extensions;
 using A_OrderTool.Resources;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

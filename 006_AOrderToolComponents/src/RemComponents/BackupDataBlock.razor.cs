@@ -130,9 +130,8 @@ namespace A_OrderTool.Components.RemComponents
 
         private void RenderCreateDate(RenderTreeBuilder builder)
         {
-            // .Date keeps a midnight time, so this prints the date with a zero time in the current
-            // culture's format, followed by the hour as a bare number. Minutes are not shown.
-            builder.AddContent(40, $"{Data?.CreateDate.Value.Date} {Data?.CreateDate.Value.Hour}");
+            // The date and the time of day, in the current culture's short format.
+            builder.AddContent(40, Data?.CreateDate.Value.ToString("g"));
         }
     }
 }

@@ -1,4 +1,3 @@
-using A_OrderTool.Domain.Models.Data;
 using A_OrderTool.Domain.Services.Interfaces;
 using A_OrderTool.Resources;
 using Microsoft.AspNetCore.Components;
