@@ -75,11 +75,11 @@ public class StorageTests
     {
         await printerService.DeleteAllPrintersAsync(Db);
         await configService.CreatePrinterConfigsAsync(Db, Config("G-saved", "cfg"));
-        await printerService.CreatePrinterAsync(Db, [Printer("G-new", 1), Printer("G-saved", 5)], "Backup");
+        await printerService.CreatePrinterAsync(Db, [Printer("G-new", 1), Printer("G-saved", 5), Printer(null!, 3)], "Backup");
         await printerService.CreatePrinterAsync(Db, [Printer("G-saved")], "Restore");
 
         var backup = await GenericService.GetSavedPrintersAsync(Db, "Backup");
-        Assert.Equal([("G-saved", true), ("G-new", false)], backup!.Select(p => (p.Printer.PrinterInfo!.SerialNumber, p.IsConfigSaved)));
+        Assert.Equal([("G-saved", true), (null, false), ("G-new", false)], backup!.Select(p => (p.Printer.PrinterInfo!.SerialNumber, p.IsConfigSaved)));
         Assert.False((await GenericService.GetSavedPrintersAsync(Db, "Restore"))!.Single().IsConfigSaved);
         await printerService.DeleteAllPrintersAsync(Db);
     }

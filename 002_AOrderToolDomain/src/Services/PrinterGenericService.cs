@@ -23,12 +23,12 @@ namespace A_OrderTool.Domain.Services
             var mapedPrinters = new List<PrinterDto>();
             var printers = await _printerService.GetPrintersByTypeAsync(databasePath, type);
 
-            PrinterConfigDto? printerConfigDto = null;
-
             if (printers != null)
             {
                 foreach (var prt in printers.OrderBy(p => p.CreateDate))
                 {
+                    PrinterConfigDto? printerConfigDto = null;
+
                     if (type == "Backup")
                     {
                         if (prt.Printer?.PrinterInfo?.SerialNumber != null)
