@@ -105,6 +105,7 @@ public class ComponentTests : IAsyncLifetime
         using var server = VersionServer(correct: true);
         var home = ctx.Render<Home>();
         Assert.Contains("Before you start", home.Markup);
+        home.WaitForAssertion(() => Assert.NotEmpty(home.FindComponents<MudButton>()), TimeSpan.FromSeconds(5));
 
         var select = home.FindComponent<MudSelect<CultureInfo>>();
         await home.InvokeAsync(() => select.Instance.ValueChanged.InvokeAsync(new CultureInfo("nl-NL")));
