@@ -114,10 +114,10 @@ namespace A_OrderTool.Domain.Services
                 {
                     printers.Remove(printerExisting);
                     printers.Add(printer);
-                    await _printerService.UpdatePrinterAsync(databasePath, printers.OrderBy(p => p.CreateDate).ToList(), type);
+                    return await _printerService.UpdatePrinterAsync(databasePath, printers.OrderBy(p => p.CreateDate).ToList(), type) != null;
                 }
 
-                return true;
+                return false;
             }
 
             return false;

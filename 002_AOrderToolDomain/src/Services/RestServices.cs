@@ -40,14 +40,14 @@ namespace A_OrderTool.Domain.Services
 
                 var absolutePath = $"{baseUrl}{relativePath}";
 
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Clear();
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 client.DefaultRequestHeaders.Add("X-ClientCulture", System.Globalization.CultureInfo.CurrentCulture.Name);
                 client.DefaultRequestHeaders.Add("X-BusinessToBusiness", "<B2B_TOKEN>");
                 client.DefaultRequestHeaders.Add("X-ClientRegion", "EU");
 
-                var httpResponseMessage = await client.PostAsync(absolutePath, stringContent);
+                using var httpResponseMessage = await client.PostAsync(absolutePath, stringContent);
 
                 if (httpResponseMessage is { IsSuccessStatusCode: true })
                 {
