@@ -3,7 +3,6 @@ using A_OrderTool.Shared.Helpers;
 using A_OrderTool.Shared.Models;
 using HtmlAgilityPack;
 using Serilog;
-using ValueType = A_OrderTool.Shared.Helpers.ValueTypeIndicator;
 
 namespace A_OrderTool.HtmlScraper.Services
 {
@@ -32,17 +31,17 @@ namespace A_OrderTool.HtmlScraper.Services
 
             // SelectNodes returns null, not an empty list, when nothing matches, hence the null
             // check below.
-            var temp = htmlDoc.DocumentNode.SelectNodes("//td/input");
+            var elements = htmlDoc.DocumentNode.SelectNodes("//td/input");
 
-            if (temp != null)
+            if (elements != null)
             {
-                foreach (HtmlNode element in temp)
+                foreach (HtmlNode element in elements)
                 {
                     // Inputs without a name cannot be matched to a setting and are skipped.
                     if (element.Attributes["name"] != null)
                     {
-                        var x = element.Attributes["name"].Value;
-                        switch (x)
+                        var name = element.Attributes["name"].Value;
+                        switch (name)
                         {
                             case "hostName":
                                 Hostname hostname = new Hostname
@@ -179,16 +178,16 @@ namespace A_OrderTool.HtmlScraper.Services
 
             CheckLogout(htmlDoc);
 
-            var temp = htmlDoc.DocumentNode.SelectNodes("//td/input");
+            var elements = htmlDoc.DocumentNode.SelectNodes("//td/input");
 
-            if (temp != null)
+            if (elements != null)
             {
-                foreach (HtmlNode element in temp)
+                foreach (HtmlNode element in elements)
                 {
                     if (element.Attributes["name"] != null)
                     {
-                        var x = element.Attributes["name"].Value;
-                        switch (x)
+                        var name = element.Attributes["name"].Value;
+                        switch (name)
                         {
                             case "enableProxy":
                                 if (!element.Attributes.Contains("checked"))
@@ -250,17 +249,17 @@ namespace A_OrderTool.HtmlScraper.Services
 
             CheckLogout(htmlDoc);
 
-            var temp = htmlDoc.DocumentNode.SelectNodes("//td/input | //td/select");
+            var elements = htmlDoc.DocumentNode.SelectNodes("//td/input | //td/select");
 
-            if (temp != null)
+            if (elements != null)
             {
-                foreach (HtmlNode element in temp)
+                foreach (HtmlNode element in elements)
                 {
                     if (element.Attributes["name"] != null)
                     {
-                        var x = element.Attributes["name"].Value;
+                        var name = element.Attributes["name"].Value;
 
-                        switch (x)
+                        switch (name)
                         {
                             case "adminMailAddress":
                                 AdministratorEmailAddress administratorEmailAddress = new AdministratorEmailAddress
@@ -308,12 +307,12 @@ namespace A_OrderTool.HtmlScraper.Services
                                 // otherwise it keeps its default.
                                 try
                                 {
-                                    if (bool.TryParse(element.Attributes["value"].Value, out bool test))
-                                        useSsl.Type = ValueType.IsBoolean;
+                                    if (bool.TryParse(element.Attributes["value"].Value, out _))
+                                        useSsl.Type = ValueTypeIndicator.IsBoolean;
                                 }
                                 catch (Exception)
                                 {
-                                    useSsl.Type = ValueType.String;
+                                    useSsl.Type = ValueTypeIndicator.String;
                                 }
                                 smtpSettings.UseSsl = useSsl;
                                 break;
@@ -387,17 +386,17 @@ namespace A_OrderTool.HtmlScraper.Services
 
             CheckLogout(htmlDoc);
 
-            var temp = htmlDoc.DocumentNode.SelectNodes("//td/input");
+            var elements = htmlDoc.DocumentNode.SelectNodes("//td/input");
 
-            if (temp != null)
+            if (elements != null)
             {
-                foreach (HtmlNode element in temp)
+                foreach (HtmlNode element in elements)
                 {
                     if (element.Attributes["name"] != null)
                     {
-                        var x = element.Attributes["name"].Value;
+                        var name = element.Attributes["name"].Value;
 
-                        switch (x)
+                        switch (name)
                         {
                             case "smbUserName":
                                 SmbUsername smbUsername = new SmbUsername
@@ -450,22 +449,22 @@ namespace A_OrderTool.HtmlScraper.Services
 
             // The aiTrayId input is matched anywhere in the page, not only inside a cell. Document
             // order matters: each aiTrayId value applies to the paper type select that follows it.
-            var temp = htmlDoc.DocumentNode.SelectNodes("//td/select" + "  | //input[@name='aiTrayId']");
+            var elements = htmlDoc.DocumentNode.SelectNodes("//td/select | //input[@name='aiTrayId']");
 
-            if (temp != null)
+            if (elements != null)
             {
                 // These hold state across loop iterations. trayId comes from the last aiTrayId
                 // seen, and tray names the tray that the following auto-select and duplex selects
                 // belong to.
                 int trayId = 0;
                 string tray = string.Empty;
-                foreach (HtmlNode element in temp)
+                foreach (HtmlNode element in elements)
                 {
                     if (element.Attributes["name"] != null)
                     {
-                        var x = element.Attributes["name"].Value;
+                        var name = element.Attributes["name"].Value;
 
-                        switch (x)
+                        switch (name)
                         {
                             case "aiTrayId":
                                 // int.Parse throws on an empty or non-numeric value, which aborts
@@ -513,39 +512,39 @@ namespace A_OrderTool.HtmlScraper.Services
                                 break;
 
                             case "local_abIsAutoTraySelection":
-                                var parentAuto = element.SelectSingleNode(".//option[@selected]");
-                                if (parentAuto != null)
+                                var selectedAuto = element.SelectSingleNode(".//option[@selected]");
+                                if (selectedAuto != null)
                                 {
-                                    string parentValueAuto = parentAuto.GetAttributeValue("value", "");
+                                    string selectedValueAuto = selectedAuto.GetAttributeValue("value", "");
                                     AutomaticallySelectPaperTray automaticallySelectPaperTray = new();
                                     // Uses the tray from the most recent paper type select. If
                                     // none came first, tray is empty and the value is dropped.
                                     switch (tray)
                                     {
                                         case "1":
-                                            automaticallySelectPaperTray.Value = parentValueAuto;
+                                            automaticallySelectPaperTray.Value = selectedValueAuto;
                                             trayConfiguration.Tray1.AutomaticallySelectPaperTray = automaticallySelectPaperTray;
                                             break;
                                         case "2":
-                                            automaticallySelectPaperTray.Value = parentValueAuto;
+                                            automaticallySelectPaperTray.Value = selectedValueAuto;
                                             trayConfiguration.Tray2.AutomaticallySelectPaperTray = automaticallySelectPaperTray;
                                             break;
                                         case "3":
-                                            automaticallySelectPaperTray.Value = parentValueAuto;
+                                            automaticallySelectPaperTray.Value = selectedValueAuto;
                                             trayConfiguration.Tray3.AutomaticallySelectPaperTray = automaticallySelectPaperTray;
                                             break;
                                         case "4":
-                                            automaticallySelectPaperTray.Value = parentValueAuto;
+                                            automaticallySelectPaperTray.Value = selectedValueAuto;
                                             trayConfiguration.Tray4.AutomaticallySelectPaperTray = automaticallySelectPaperTray;
                                             break;
                                         case "MAN":
-                                            automaticallySelectPaperTray.Value = parentValueAuto;
+                                            automaticallySelectPaperTray.Value = selectedValueAuto;
                                             trayConfiguration.TrayHandFeed.AutomaticallySelectPaperTray = automaticallySelectPaperTray;
                                             break;
                                         default:
                                             if (!tray.Contains("LCT"))
                                                 continue;
-                                            automaticallySelectPaperTray.Value = parentValueAuto;
+                                            automaticallySelectPaperTray.Value = selectedValueAuto;
                                             trayConfiguration.TrayLarge.AutomaticallySelectPaperTray = automaticallySelectPaperTray;
                                             break;
                                     }
@@ -553,37 +552,37 @@ namespace A_OrderTool.HtmlScraper.Services
                                 break;
 
                             case "local_aszDuplexPrintType":
-                                var parentDuplex = element.SelectSingleNode(".//option[@selected]");
-                                if (parentDuplex != null)
+                                var selectedDuplex = element.SelectSingleNode(".//option[@selected]");
+                                if (selectedDuplex != null)
                                 {
-                                    string parentValueDuplex = parentDuplex.GetAttributeValue("value", "");
+                                    string selectedValueDuplex = selectedDuplex.GetAttributeValue("value", "");
                                     ApplyDuplex applyDuplex = new();
                                     switch (tray)
                                     {
                                         case "1":
-                                            applyDuplex.Value = parentValueDuplex;
+                                            applyDuplex.Value = selectedValueDuplex;
                                             trayConfiguration.Tray1.ApplyDuplex = applyDuplex;
                                             break;
                                         case "2":
-                                            applyDuplex.Value = parentValueDuplex;
+                                            applyDuplex.Value = selectedValueDuplex;
                                             trayConfiguration.Tray2.ApplyDuplex = applyDuplex;
                                             break;
                                         case "3":
-                                            applyDuplex.Value = parentValueDuplex;
+                                            applyDuplex.Value = selectedValueDuplex;
                                             trayConfiguration.Tray3.ApplyDuplex = applyDuplex;
                                             break;
                                         case "4":
-                                            applyDuplex.Value = parentValueDuplex;
+                                            applyDuplex.Value = selectedValueDuplex;
                                             trayConfiguration.Tray4.ApplyDuplex = applyDuplex;
                                             break;
                                         case "MAN":
-                                            applyDuplex.Value = parentValueDuplex;
+                                            applyDuplex.Value = selectedValueDuplex;
                                             trayConfiguration.TrayHandFeed.ApplyDuplex = applyDuplex;
                                             break;
                                         default:
                                             if (!tray.Contains("LCT"))
                                                 continue;
-                                            applyDuplex.Value = parentValueDuplex;
+                                            applyDuplex.Value = selectedValueDuplex;
                                             trayConfiguration.TrayLarge.ApplyDuplex = applyDuplex;
                                             break;
                                     }
@@ -620,13 +619,13 @@ namespace A_OrderTool.HtmlScraper.Services
             CheckLogout(htmlDoc);
 
             int count = 1;
-            bool allowOne1 = false;
-            bool dnsServers = true;
-            var temp = htmlDoc.DocumentNode.SelectNodes("//input | //textarea | //select");
+            bool wimTokenSeen = false;
+            bool skipDnsServers = true;
+            var elements = htmlDoc.DocumentNode.SelectNodes("//input | //textarea | //select");
 
-            if (temp != null)
+            if (elements != null)
             {
-                foreach (HtmlNode element in temp)
+                foreach (HtmlNode element in elements)
                 {
                     if (element.Name == "input")
                     {
@@ -647,17 +646,17 @@ namespace A_OrderTool.HtmlScraper.Services
                             // field after it is left out of the result.
                             if (!pswd && element.Attributes["name"].Value == "wimToken")
                             {
-                                if (allowOne1)
+                                if (wimTokenSeen)
                                     break;
 
-                                allowOne1 = true;
+                                wimTokenSeen = true;
                             }
 
                             // Only the first dnsServers input is skipped, matching the DNS
                             // handling in ScrapeNetworkSettings.
-                            if (element.Attributes["name"].Value == "dnsServers" && dnsServers != false)
+                            if (element.Attributes["name"].Value == "dnsServers" && skipDnsServers)
                             {
-                                dnsServers = false;
+                                skipDnsServers = false;
                                 continue;
                             }
                             result.Add(FillParameter(count++, element.Attributes["name"].Value, element.Attributes["value"].Value));
@@ -668,19 +667,19 @@ namespace A_OrderTool.HtmlScraper.Services
                         if (element.Attributes["name"] is not null)
                         {
                             // A textarea's value is its text content.
-                            string parentValue = HtmlEntity.DeEntitize(element.InnerText);
-                            result.Add(FillParameter(count++, element.Attributes["name"].Value, parentValue));
+                            string value = HtmlEntity.DeEntitize(element.InnerText);
+                            result.Add(FillParameter(count++, element.Attributes["name"].Value, value));
                         }
                     }
                     else if (element.Name == "select")
                     {
-                        var parent = element.SelectSingleNode(".//option[@selected]");
-                        if (parent != null)
+                        var selectedOption = element.SelectSingleNode(".//option[@selected]");
+                        if (selectedOption != null)
                         {
-                            string parentValue = parent.GetAttributeValue("value", "");
+                            string selectedValue = selectedOption.GetAttributeValue("value", "");
                             // A select with a selected option but no name attribute would throw
                             // here.
-                            result.Add(FillParameter(count++, element.Attributes["name"].Value, parentValue));
+                            result.Add(FillParameter(count++, element.Attributes["name"].Value, selectedValue));
                         }
                     }
                 }
@@ -709,12 +708,12 @@ namespace A_OrderTool.HtmlScraper.Services
 
             htmlDoc.LoadHtml(htmlPage);
 
-            var temp = htmlDoc.DocumentNode.SelectSingleNode("//input[@name='messageID']");
+            var messageId = htmlDoc.DocumentNode.SelectSingleNode("//input[@name='messageID']");
 
-            if (temp != null)
+            if (messageId != null)
             {
                 // A messageID input without a value attribute would throw a null reference here.
-                if (temp.Attributes["value"].Value == "MSG_AUTOLOGOUT")
+                if (messageId.Attributes["value"].Value == "MSG_AUTOLOGOUT")
                     throw new Exception("MSG_AUTOLOGOUT");
             }
         }
@@ -740,11 +739,11 @@ namespace A_OrderTool.HtmlScraper.Services
         /// </summary>
         private void CheckLogout(HtmlDocument htmlDoc)
         {
-            var temp = htmlDoc.DocumentNode.SelectSingleNode("//input[@name='messageID']");
+            var messageId = htmlDoc.DocumentNode.SelectSingleNode("//input[@name='messageID']");
 
-            if (temp != null)
+            if (messageId != null)
             {
-                if (temp.Attributes["value"].Value == "MSG_AUTOLOGOUT")
+                if (messageId.Attributes["value"].Value == "MSG_AUTOLOGOUT")
                     throw new Exception("MSG_AUTOLOGOUT");
             }
         }
