@@ -95,9 +95,7 @@ namespace A_OrderTool.Domain.Services
                 throw new ArgumentNullException(nameof(printerConfig));
             }
 
-            var ret = await PrinterConfigsManager.DeletePrinterConfigsAsync(databasePath, printerConfig.Id);
-
-            return ret;
+            return await PrinterConfigsManager.DeletePrinterConfigsAsync(databasePath, printerConfig.Id);
         }
     }
 }

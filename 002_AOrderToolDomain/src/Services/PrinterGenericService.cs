@@ -20,7 +20,7 @@ namespace A_OrderTool.Domain.Services
 
         public async Task<List<PrinterDto>?> GetSavedPrintersAsync(string databasePath, string type)
         {
-            var mapedPrinters = new List<PrinterDto>();
+            var mappedPrinters = new List<PrinterDto>();
             var printers = await _printerService.GetPrintersByTypeAsync(databasePath, type);
 
             if (printers != null)
@@ -39,11 +39,11 @@ namespace A_OrderTool.Domain.Services
 
                     prt.IsConfigSaved = printerConfigDto != null;
 
-                    mapedPrinters.Add(prt);
+                    mappedPrinters.Add(prt);
                 }
             }
 
-            return mapedPrinters;
+            return mappedPrinters;
         }
 
         public PrinterDto? CheckAndGetPrinter(string databasePath, string ip)
@@ -51,9 +51,7 @@ namespace A_OrderTool.Domain.Services
             PrinterDto? printer = null;
             PrinterConfigDto? printerConfigDto = null;
 
-            string? SerialNumber;
-
-            if (_snmpService.IsRalvirixPrinter(ip, 500, out SerialNumber))
+            if (_snmpService.IsRalvirixPrinter(ip, 500, out _))
             {
                 var printerInfo = _snmpService.GetPrinterInfo(ip);
                 if (printerInfo?.SerialNumber != null)

@@ -52,9 +52,7 @@ namespace A_OrderTool.Domain.Services
             {
                 existingPrinter.PrinterListAsJson = serializedPrinters;
 
-                var ret = await PrintersManager.SavePrintersAsync(databasePath, existingPrinter);
-
-                return ret;
+                return await PrintersManager.SavePrintersAsync(databasePath, existingPrinter);
             }
 
             return null;
@@ -80,7 +78,7 @@ namespace A_OrderTool.Domain.Services
             var printers = await PrintersManager.GetAllAsync(databasePath);
             foreach (var printer in printers)
             {
-                var ret = await PrintersManager.DeletePrintersAsync(databasePath, printer.Id);
+                await PrintersManager.DeletePrintersAsync(databasePath, printer.Id);
             }
 
             return true;

@@ -78,7 +78,7 @@ namespace A_OrderTool.Domain.Services
 
                     return new ApplicationActionResult
                     {
-                        Success = resp.IsVersionCorrect ? resp.IsVersionCorrect : false,
+                        Success = resp.IsVersionCorrect,
                         ErrorMessage = resp.IsVersionCorrect ? string.Empty : resp.Message,
                     };
                 }
