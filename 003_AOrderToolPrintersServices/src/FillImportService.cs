@@ -518,7 +518,7 @@ namespace A_OrderTool.Printers.Services
         private static string ConvertOverSSL(UseSsl useSsl, PostParameter parameter)
         {
             var parameterType = ValueTypeIndicator.IsBoolean;
-            if (int.TryParse(parameter.Value, out int value))
+            if (int.TryParse(parameter.Value, out _))
             {
                 parameterType = ValueTypeIndicator.IsInteger;
             }

@@ -28,6 +28,6 @@ namespace A_OrderTool.Printers.Services.Interfaces
         /// parameter of IFillImportService.FILLPassword.
         /// </summary>
         Task<HttpResponseMessage> PostSmtpPassWord(LoginResult loginResult, string pswd, string type);
-        Task<HttpResponseMessage> PostFolderDataPassWord(LoginResult loginResult, string pswd, string tyoe);
+        Task<HttpResponseMessage> PostFolderDataPassWord(LoginResult loginResult, string pswd, string type);
     }
 }
