@@ -23,7 +23,7 @@ namespace A_OrderTool.Components.Pages;
 [Route("/")]
 public partial class Home
 {
-    public bool AgreementTerms { get; set; } = Preferences.Get("AgreementTerms", "false") == "true" ? true : false;
+    public bool AgreementTerms { get; set; } = Preferences.Get("AgreementTerms", "false") == "true";
     public bool? VersionCheck { get; set; }
 
     [Inject]
@@ -84,7 +84,7 @@ public partial class Home
             CultureInfo.DefaultThreadCurrentCulture = culture;
             CultureInfo.DefaultThreadCurrentUICulture = culture;
 
-            Log.Information($"Loading start page");
+            Log.Information("Loading start page");
 
             await PrinterService.DeleteAllPrintersAsync(FileSystem.AppDataDirectory);
 

@@ -207,13 +207,13 @@ namespace A_OrderTool.Components.RemComponents
             switch (step)
             {
                 case 1:
-                    result = $"{AOrderToolGeneral.tlt_Before}";
+                    result = AOrderToolGeneral.tlt_Before;
                     break;
                 case 2:
-                    result = $"{AOrderToolGeneral.tlt_Before}";
+                    result = AOrderToolGeneral.tlt_Before;
                     break;
                 case 3:
-                    result = $"{AOrderToolGeneral.tlt_Preferrred}";
+                    result = AOrderToolGeneral.tlt_Preferrred;
                     break;
                 case 4:
                     break;
@@ -233,28 +233,28 @@ namespace A_OrderTool.Components.RemComponents
                     switch (subStep)
                     {
                         case 1:
-                            result = $"{AOrderToolGeneral.tlt_Searching}";
+                            result = AOrderToolGeneral.tlt_Searching;
                             break;
                         case 2:
-                            result = $"{AOrderToolGeneral.tlt_AddManualPrinter}";
+                            result = AOrderToolGeneral.tlt_AddManualPrinter;
                             break;
                     }
                     break;
                 case 2:
-                    result = $"{AOrderToolGeneral.tlt_ConnectToPrinter}";
+                    result = AOrderToolGeneral.tlt_ConnectToPrinter;
                     break;
                 case 3:
-                    result = $"{AOrderToolGeneral.tlt_ConnectedPrintersSummary}";
+                    result = AOrderToolGeneral.tlt_ConnectedPrintersSummary;
                     break;
                 case 4:
-                    result = $"{AOrderToolGeneral.tlt_PrinterBackupConfiguring}";
+                    result = AOrderToolGeneral.tlt_PrinterBackupConfiguring;
                     break;
                 // Steps 5 and 6 share the finalize title.
                 case 5:
-                    result = $"{AOrderToolGeneral.tlt_FinalizeBackup}";
+                    result = AOrderToolGeneral.tlt_FinalizeBackup;
                     break;
                 case 6:
-                    result = $"{AOrderToolGeneral.tlt_FinalizeBackup}";
+                    result = AOrderToolGeneral.tlt_FinalizeBackup;
                     break;
                 default:
                     break;
@@ -270,27 +270,27 @@ namespace A_OrderTool.Components.RemComponents
                     switch (subStep)
                     {
                         case 1:
-                            result = $"{AOrderToolGeneral.tlt_Searching}";
+                            result = AOrderToolGeneral.tlt_Searching;
                             break;
                         case 2:
-                            result = $"{AOrderToolGeneral.tlt_AddManualPrinter}";
+                            result = AOrderToolGeneral.tlt_AddManualPrinter;
                             break;
                     }
                     break;
                 case 2:
-                    result = $"{AOrderToolGeneral.tlt_ConnectToPrinter}";
+                    result = AOrderToolGeneral.tlt_ConnectToPrinter;
                     break;
                 case 3:
-                    result = $"{AOrderToolGeneral.tlt_ConnectedPrintersSummary}";
+                    result = AOrderToolGeneral.tlt_ConnectedPrintersSummary;
                     break;
                 case 4:
-                    result = $"{AOrderToolGeneral.tlt_PrepareRestoreSettings}";
+                    result = AOrderToolGeneral.tlt_PrepareRestoreSettings;
                     break;
                 case 5:
-                    result = $"{AOrderToolGeneral.tlt_RestoreConfiguration}";
+                    result = AOrderToolGeneral.tlt_RestoreConfiguration;
                     break;
                 case 6:
-                    result = $"{AOrderToolGeneral.tlt_FinalizeRestore}";
+                    result = AOrderToolGeneral.tlt_FinalizeRestore;
                     break;
                 default:
                     break;
@@ -306,7 +306,7 @@ namespace A_OrderTool.Components.RemComponents
             switch (step)
             {
                 case 1:
-                    result = $"{AOrderToolGeneral.tlt_ViewBackup}";
+                    result = AOrderToolGeneral.tlt_ViewBackup;
                     break;
                 case 2:
                     break;
